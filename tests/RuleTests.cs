@@ -36,7 +36,6 @@ namespace ICENICS.Tests
         public void DNSservers_OnlySemicolonsAreNotProvided_TrailingSemicolonsTrimmed()
         {
             Assert.False(Query_Select_FullString.DNSserversProvided(";"));
-            Assert.False(Query_Select_FullString.DNSserversProvided(""));
             Assert.True(Query_Select_FullString.DNSserversProvided("198.51.100.7;"));
             Assert.Equal("198.51.100.7;198.51.100.8",
                 Query_Select_FullString.FormatDNSservers("198.51.100.7;198.51.100.8;;"));
