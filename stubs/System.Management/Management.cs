@@ -37,7 +37,7 @@ namespace System.Management
             QueryString = query;
         }
 
-        public string QueryString { get; private set; }
+        internal readonly string QueryString;
     }
 
     public class SelectQuery : ObjectQuery
@@ -144,9 +144,7 @@ namespace System.Management
                 all[Position][p.Key] = p.Value;
             }
             WmiStore.Save(all);
-            var result = new ManagementBaseObject();
-            result["ReturnValue"] = 0u;
-            return result;
+            return new ManagementBaseObject();
         }
     }
 
