@@ -79,11 +79,10 @@ namespace ConsoleApplication1
                 {
                     try
                     {
-                        // Once any teamed adapter has been seen, each later adapter resets the
-                        // public name list to the team name before its own name is appended, so
-                        // the team name always leads the list.
-                        if (bServerHasTeamNic)
-                            sPublicNICnames = sTeamedNicName;
+                        // Once any teamed adapter has been seen, the team name is put once at the
+                        // head of the public name list, so the team name always leads the list.
+                        if (bServerHasTeamNic && !sPublicNICnames.StartsWith(sTeamedNicName))
+                            sPublicNICnames = (sTeamedNicName + "," + sPublicNICnames).TrimEnd(',');
 
                         sNICname = Convert.ToString(MO1["NetConnectionID"]);
                         sNICname = sNICname.ToLower();
@@ -441,9 +440,9 @@ namespace ConsoleApplication1
                     }
                 }
             }
-            // The summary replaces the initial FAIL text, so when no adapter matches the stored
-            // result is empty.
-            sResult = sResultSummary;
+            // The summary replaces the initial FAIL text, unless no adapter matched.
+            if (sResultSummary.Length > 0)
+                sResult = sResultSummary;
             sResultDisableNetBios = sResult;
         }
 
@@ -480,17 +479,17 @@ namespace ConsoleApplication1
                     string sValue = "";
                     try
                     {
-                        // Reads the key's default value as the "WAS" text shown in the report.
-                        sValue = rKey.GetValue("").ToString();
+                        // Reads the current SearchList value as the "WAS" text shown in the report.
+                        sValue = rKey.GetValue("SearchList").ToString();
 
                     }
                     catch (Exception e)
                     {
                         // The catch decides by the exception's message text, not its type, whether
-                        // to create the SearchList subkey.
+                        // to create the SearchList value.
                         if (e.ToString().Contains("Object reference not set to an instance of an object"))
                         {
-                            rKey.CreateSubKey("SearchList");
+                            rKey.SetValue("SearchList", "", RegistryValueKind.String);
                         }
                         else
                         {

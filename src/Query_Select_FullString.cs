@@ -292,16 +292,18 @@ namespace ConsoleApplication1
                 {
                     WriteToLog(sLogFileName, " /mc:off found, inititiating process to turn off MicrosoftClient on non-public NICs: " + NICsOnServer.sNonPublicNonLocalNetNICnames);
                     sCmdReturnData = "";
+                    bool bAllNICsDone = true;
                     for (int i = 0; i < aSplitNonPublicNonLocalNetNICnames.Length; i++)
                     {
-                        // The outputs for all NICs are joined into one string before the single
-                        // success test. So one NIC that reports success can hide a failure on
-                        // another. Quotes around the name let names with spaces reach the tool as
-                        // one argument.
-                        sCmdReturnData = sCmdReturnData + sCRLF + runCmd(sMicrosoftToolFullPath, ("/d \"" + aSplitNonPublicNonLocalNetNICnames[i] + "\" ms_msclient"));
+                        // Each NIC's output must show success on its own, so a NIC that reports
+                        // success cannot hide a failure on another. Quotes around the name let
+                        // names with spaces reach the tool as one argument.
+                        string sNICoutput = runCmd(sMicrosoftToolFullPath, ("/d \"" + aSplitNonPublicNonLocalNetNICnames[i] + "\" ms_msclient"));
+                        bAllNICsDone = bAllNICsDone && (!sNICoutput.ToLower().Contains("unable to acquire write lock")) && (sNICoutput.ToLower().Contains("cleaning up...releasing write lock...success")) && (sNICoutput.ToLower().Contains("finished"));
+                        sCmdReturnData = sCmdReturnData + sCRLF + sNICoutput;
                     }//for int i...non public nic numbers
                     WriteToLog(sLogFileName, " Output from C:\\rs-pkgs\\ice\\nvspbind64.exe /d  \\" + NICsOnServer.sNonPublicNonLocalNetNICnames + "\\ ms_msclient :" + sCRLF + sCmdReturnData);
-                    if ((!sCmdReturnData.ToLower().Contains("unable to acquire write lock")) && (sCmdReturnData.ToLower().Contains("cleaning up...releasing write lock...success")) && (sCmdReturnData.ToLower().Contains("finished")))
+                    if (bAllNICsDone && (!sCmdReturnData.ToLower().Contains("unable to acquire write lock")) && (sCmdReturnData.ToLower().Contains("cleaning up...releasing write lock...success")) && (sCmdReturnData.ToLower().Contains("finished")))
                     {
                         Console.WriteLine( sCRLF + "SUCCESS MicrosoftClient was turned off on non-public NICs:" + NICsOnServer.sNonPublicNonLocalNetNICnames);
                         WriteToLog(sLogFileName, "SUCCESS MicrosoftClient was turned off on non-public NICs:" + NICsOnServer.sNonPublicNonLocalNetNICnames);
@@ -320,12 +322,15 @@ namespace ConsoleApplication1
                 {
                     WriteToLog(sLogFileName, " /fp:off found, inititiating process to turn off FilePrintShareon non-public NICs: " + NICsOnServer.sNonPublicNonLocalNetNICnames);
                     sCmdReturnData = "";
+                    bool bAllNICsDone = true;
                     for (int i = 0; i < aSplitNonPublicNonLocalNetNICnames.Length; i++)
                     {
-                        sCmdReturnData = sCmdReturnData + sCRLF + runCmd(sMicrosoftToolFullPath, ("/d \"" + aSplitNonPublicNonLocalNetNICnames[i] + "\" ms_server"));
+                        string sNICoutput = runCmd(sMicrosoftToolFullPath, ("/d \"" + aSplitNonPublicNonLocalNetNICnames[i] + "\" ms_server"));
+                        bAllNICsDone = bAllNICsDone && (!sNICoutput.ToLower().Contains("unable to acquire write lock")) && (sNICoutput.ToLower().Contains("cleaning up...releasing write lock...success")) && (sNICoutput.ToLower().Contains("finished"));
+                        sCmdReturnData = sCmdReturnData + sCRLF + sNICoutput;
                     }//for int i...non public nic numbers
                     WriteToLog(sLogFileName, " Output from C:\\rs-pkgs\\ice\\nvspbind64.exe /d  \\" + NICsOnServer.sNonPublicNonLocalNetNICnames + "\\ ms_server :" + sCRLF + sCmdReturnData);
-                    if ((!sCmdReturnData.ToLower().Contains("unable to acquire write lock")) && (sCmdReturnData.ToLower().Contains("cleaning up...releasing write lock...success")) && (sCmdReturnData.ToLower().Contains("finished")))
+                    if (bAllNICsDone && (!sCmdReturnData.ToLower().Contains("unable to acquire write lock")) && (sCmdReturnData.ToLower().Contains("cleaning up...releasing write lock...success")) && (sCmdReturnData.ToLower().Contains("finished")))
                     {
                         Console.WriteLine(sCRLF + "SUCCESS FilePrintShare was turned off on non-public NICs:" + NICsOnServer.sNonPublicNonLocalNetNICnames);
                         WriteToLog(sLogFileName, "SUCCESS FilePrintShare was turned off on non-public NICs:" + NICsOnServer.sNonPublicNonLocalNetNICnames);
@@ -570,9 +575,14 @@ namespace ConsoleApplication1
                             Environment.Exit(0);
                         }
                     }//If WriteToFile("c:\\rs-pkgs
+                    else
+                    {
+                        Console.WriteLine("Fail could not write config to c:\\rs-pkgs\\ice\\teamHP.config. Team could not be created.");
+                        WriteToLog(sLogFileName, "Fail could not write config to c:\\rs-pkgs\\ice\\teamHP.config. Team could not be created.");
+                        Console.WriteLine(CONST_ARG_NAME_RBA_DATA_END);
+                        Environment.Exit(0);
+                    }
 
-                    // This is reached even when writing the config failed, since that branch has
-                    // no else.
                     WriteToLog(sLogFileName, "SUCCESS !!! Team built.");
                     Console.WriteLine("SUCCESS !!! Team built.");
 
@@ -878,7 +888,7 @@ namespace ConsoleApplication1
             // Spaces are removed before validating, so "dfw1; x.int" is accepted.
             sInputString = sInputString.Replace(" ", "");
 
-            if (nameValid.IsMatch(sInputString))
+            if (nameValid.IsMatch(sInputString) && sInputString.IndexOf(';') >= 3)
             {
 
             }
@@ -893,7 +903,7 @@ namespace ConsoleApplication1
             string sourceDomain = aModeData[1];
             string ADCscope = aModeData[2];
 
-            // Needs at least three characters of datacenter or Substring throws. For example,
+            // The check above leaves at least three characters of datacenter. For example,
             // "dfw1" gives "dfw.intensive.int".
             string mainZone = datacenter.Substring(0, 3) + ".intensive.int";
 
@@ -903,9 +913,9 @@ namespace ConsoleApplication1
             //next we need to reset "replace" / non-parent/sudomain zone supplemental parameter to full zone value
 
             ADCscope = ADCscope.Replace("replace", mainZone);//now it is manageable
-            // Only one pass is made, so three commas in a row leave two behind. A zone removed
-            // from the end can leave a trailing comma.
-            ADCscope = ADCscope.Replace(",,", ",");
+            // Only one pass is made, so three commas in a row leave two behind. A comma left at
+            // either end by a removed zone is trimmed.
+            ADCscope = ADCscope.Replace(",,", ",").Trim(',');
             //now we should only have to add site and domain            
             if (sourceDomain.ToLower().Contains("intensive.int") ||
                 sourceDomain.ToLower().Contains("workgroup.intensive.int") ||

@@ -21,6 +21,8 @@ namespace ICENICS.Tests
             Assert.Equal("example.com,dfw.intensive.int,intensive.int,sat.intensive.int",
                 Query_Select_FullString.DetermineDNSsuffixList(
                     "dfw1;example.com;replace,intensive.int,dfw.intensive.int,sat.intensive.int", FAIL));
+            Assert.Equal("example.com,dfw.intensive.int,intensive.int",
+                Query_Select_FullString.DetermineDNSsuffixList("dfw1;example.com;replace,intensive.int,dfw.intensive.int", FAIL));
         }
 
         [Fact]

@@ -34,6 +34,12 @@ namespace ICENICS.Tests
                 Assert.Equal(0, server.ExitCode);
                 Assert.Contains("FAIL. Cannot continue, server is not HP, manufacturer:Dell Inc.", output);
                 Assert.DoesNotContain("sPublicNICnames", output);
+
+                server.EditWmi("Manufacturer=Dell Inc.", "Manufacturer=HP");
+                Directory.CreateDirectory(Path.Combine(server.Folder, @"c:\rs-pkgs\ice\teamHP.config"));
+                output = server.Run("/teamhp:on");
+                Assert.Contains("Fail could not write config to c:\\rs-pkgs\\ice\\teamHP.config", output);
+                Assert.DoesNotContain("Team built", output);
             }
         }
 
