@@ -198,7 +198,6 @@ namespace ConsoleApplication1
             }
 
             //Find NICs that could be bindable and order them according to priority
-            sFoundNICname = string.Empty;
             // Binding order is team adapter, else the primary static public adapter, then
             // localnet, backupnet, servicenet, privatenet and heartbeat, each added only if found.
             sFoundNICname = FindNIC(sPublicNICnames, "team");
@@ -276,7 +275,6 @@ namespace ConsoleApplication1
             ManagementClass objNetworkAdapterConfig = new ManagementClass("Win32_NetworkAdapterConfiguration");
             ManagementObjectCollection objNetworkAdapterConfigInstances = objNetworkAdapterConfig.GetInstances();
             string sResult = "FAIL DNS Servers were NOT updated as requested.";
-            string[] sCurrentDNSservers, sNewDNSservers = new string[] { sDNSservers };
 
             foreach (ManagementObject objNetworkAdapterConfigInstance in objNetworkAdapterConfigInstances)
             {
@@ -285,10 +283,10 @@ namespace ConsoleApplication1
                     ManagementBaseObject objDC = objNetworkAdapterConfigInstance.GetMethodParameters("SetDNSServerSearchOrder");
                     if (objDC != null)
                     {
-                        string sValueDNSRegistrationEnabled = "";
-                        string sNewValueDNSrregistrationEnabled = "";
+                        string sDNSserversWere = "";
+                        string sDNSserversNow = "";
 
-                        sValueDNSRegistrationEnabled = GetDNSservers(sMAC);
+                        sDNSserversWere = GetDNSservers(sMAC);
                         // Semicolons are accepted as separators and turned into commas so the
                         // request can be compared with GetDNSservers output, which joins with
                         // commas.
@@ -298,10 +296,10 @@ namespace ConsoleApplication1
 
                         objDC["DNSServerSearchOrder"] = sDNSserversRequested;
                         objNetworkAdapterConfigInstance.InvokeMethod("SetDNSServerSearchOrder", objDC, null);
-                        sNewValueDNSrregistrationEnabled = GetDNSservers(sMAC);
+                        sDNSserversNow = GetDNSservers(sMAC);
                         // Success needs an exact string match, so spaces or a different order in
                         // the request report FAIL even when the servers were applied.
-                        if (sDNSservers == sNewValueDNSrregistrationEnabled)
+                        if (sDNSservers == sDNSserversNow)
                         {
                             sResult = "SUCCESS DNS Servers were updated as requested.";
                         }
@@ -312,9 +310,9 @@ namespace ConsoleApplication1
 
                         // With several adapters sharing the MAC, each rewrites sResult and only
                         // the last report is kept.
-                        sResult = "DNS servers WERE " + sValueDNSRegistrationEnabled + sCRLF
+                        sResult = "DNS servers WERE " + sDNSserversWere + sCRLF
                             + "DNS servers requested to CHANGE to " + sDNSservers + sCRLF
-                            + "DNS servers NOW " + sNewValueDNSrregistrationEnabled + sCRLF
+                            + "DNS servers NOW " + sDNSserversNow + sCRLF
                             + sResult;
                     }
                 }
@@ -545,15 +543,9 @@ namespace ConsoleApplication1
             {
                 if (objNetworkAdapterConfigInstance["MacAddress"] != null && sMAC.Contains(objNetworkAdapterConfigInstance["MacAddress"].ToString()) && !sMAC.Contains(sRASasynchMAC))
                 {
-                    ManagementBaseObject objDNSRegEnabledTrue;
-                    ManagementBaseObject DNRegEnabledTrue;
-
-                    objDNSRegEnabledTrue = null;
-                    DNRegEnabledTrue = null;
-
-                    objDNSRegEnabledTrue = objNetworkAdapterConfigInstance.GetMethodParameters("SetDynamicDNSRegistration");
-                    objDNSRegEnabledTrue["FullDNSRegistrationEnabled"] = booDNSregistrationValues;
-                    DNRegEnabledTrue = objNetworkAdapterConfigInstance.InvokeMethod("SetDynamicDNSRegistration", objDNSRegEnabledTrue, null);
+                    ManagementBaseObject objDNSRegParams = objNetworkAdapterConfigInstance.GetMethodParameters("SetDynamicDNSRegistration");
+                    objDNSRegParams["FullDNSRegistrationEnabled"] = booDNSregistrationValues;
+                    objNetworkAdapterConfigInstance.InvokeMethod("SetDynamicDNSRegistration", objDNSRegParams, null);
 
                     // Success is checked by reading the setting back through WMI, not from the
                     // method's return value.
