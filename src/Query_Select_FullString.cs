@@ -36,7 +36,7 @@ namespace ConsoleApplication1
             string sLogFileName = sCommandLineArgs[0] + ".txt";
             // Make a cmd line arg indicating pause on quit
             bool bPauseOnQuit = true;
-            bool bSuppressHeader = true;
+            bool bSuppressReadLine = true;
 
             string sCmdReturnData;//instantiate container to store cmd line based output
 
@@ -194,14 +194,14 @@ namespace ConsoleApplication1
                 if (s.Contains("/debug:on"))
                 {
                     bPauseOnQuit = false;
-                    bSuppressHeader = true;
+                    bSuppressReadLine = true;
                     if (System.Diagnostics.Debugger.IsAttached)
-                        bSuppressHeader = false;
+                        bSuppressReadLine = false;
                     WriteToLog(sLogFileName, " /debug:on found, object values will display, window will remain open until [enter] pressed");
                 }
                 if (s.Contains("/srl:on"))
                 {
-                    bSuppressHeader = true;
+                    bSuppressReadLine = true;
                     WriteToLog(sLogFileName, " /srl:on found, suppress read line set, window will auto close");
                 }
                 if (s.Contains("/d:"))//DNS
@@ -661,7 +661,7 @@ namespace ConsoleApplication1
                     WriteToLog(sLogFileName, " /team:on found, initiating checking for required files / NICs to attempt team process");
                     
                     string sPreBuildCheckResult = checkPublicNICs(NICsOnServer.sPublicNICmacs);
-                    bool bLicenseFileExists = true;
+                    bool bPreBuildCheckPassed = true;
                     bool bTeamEXEexists = false;
                     
                     string sTeamingEXE = @"c:\rs-pkgs\ice\bacscli.exe";
@@ -679,9 +679,9 @@ namespace ConsoleApplication1
                     // That includes an empty result when no public MAC matched an IP-enabled
                     // adapter.
                     if (!sPreBuildCheckResult.ToUpper().Contains("FAIL"))
-                        bLicenseFileExists = true;///note: not actually checking for license...confusing name convention
+                        bPreBuildCheckPassed = true;
                     else
-                        bLicenseFileExists = false;
+                        bPreBuildCheckPassed = false;
 
                     if (System.IO.File.Exists(sTeamingEXE))
                     {
@@ -694,7 +694,7 @@ namespace ConsoleApplication1
                     }//file exist
 
 
-                    if ((bLicenseFileExists) && (splitPublicNICmacs.Length == 2) && (bTeamEXEexists) && (bTeamBuildMODELexists))
+                    if ((bPreBuildCheckPassed) && (splitPublicNICmacs.Length == 2) && (bTeamEXEexists) && (bTeamBuildMODELexists))
                     {//setup for team run...
 
                         // Bacscli expects MACs lowercase with no separators, e.g. "00:1A:2B"
@@ -798,12 +798,12 @@ namespace ConsoleApplication1
                             Console.WriteLine(@"Fail Cannot Team.  Need two NICs (enabled) and named Public* (e.g. PublicA,PublicB). Found:" + splitPublicNICmacs.Length + " Public NIC MACs, must have 2. ");
                             WriteToLog(sLogFileName, @"Fail Cannot Team.  Need two NICs (enabled) and named Public* (e.g. PublicA,PublicB). Found:" + splitPublicNICmacs.Length + " Public NIC MACs, must have 2. ");
                         }//bPublicNICmacCount2complete = false
-                        if (!bLicenseFileExists)//if-not-found
+                        if (!bPreBuildCheckPassed)//if-not-found
                         {
                             Console.WriteLine(sPreBuildCheckResult);//no need for message, message contains complete failure details and is provided by a method
                             WriteToLog(sLogFileName, sPreBuildCheckResult);
 
-                        }//bLicenseFileExists=false
+                        }//bPreBuildCheckPassed=false
 
                     }//error handling else end
 
@@ -867,7 +867,7 @@ namespace ConsoleApplication1
                 Console.WriteLine("NICsOnServer.sBindingListInDesiredOrder  {0}", NICsOnServer.sBindingListInDesiredOrder);/*value set in constructor*/
             }//if (!bPauseOnQuit)
 
-            if (bSuppressHeader)
+            if (bSuppressReadLine)
             {
             }
             else
