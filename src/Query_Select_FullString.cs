@@ -44,7 +44,6 @@ namespace ConsoleApplication1
             string[] aSplitNonPublicNICnames = NICsOnServer.sNonPublicNICnames.Split(delimiterChars);//to be used to disable NetBios, turn off Microsoft Client etc
             string[] aSplitNonPublicNonLocalNetNICnames = NICsOnServer.sNonPublicNonLocalNetNICnames.Split(delimiterChars);//to be used to disable NetBios, turn off Microsoft Client etc, will skip LocalNet, which ICE depends on 
             string CONST_FAILURE_INDICATOR = "CANNOT-CONTINUE";
-            string CONST_EXENOTFOUND_INDICATOR = "FAIL COULD-NOT-FIND-EXE ";
             const string CONST_PUBLIC_TEAM_NEW_NAME = "publicnetteam";
             const string CONST_ARG_VALUE_TO_FORCE_LOCAL_INTENSIVE_DOMAIN = "globaldomain.example";
             const string CONST_ARG_NAME_RBA_DATA_START = "RBA START DATA:";
@@ -54,7 +53,6 @@ namespace ConsoleApplication1
 
             string CONST_WARNING_TEAMING = "NOTE: There appears to be a teamed NIC.  ";
             string sOSFriendlyName="no-value";            
-            bool bIsWindows2012 = false;
             string sMicrosoftToolFullPath = "c:\\rs-pkgs\\ice\\nvspbind64.exe";
             string sServerManufacturer = "no-value";/// - added v 1.12 04-29-2013
             System.Reflection.AssemblyName vAssyInfo = System.Reflection.Assembly.GetExecutingAssembly().GetName();/// - added v1.12 04-29-2013
@@ -79,7 +77,6 @@ namespace ConsoleApplication1
             // The 2012 build of the binding tool is chosen only when the OS caption contains
             // "2012". Every other OS uses the 64-bit tool path.
             if (sOSFriendlyName.Contains("2012")){
-                bIsWindows2012 = true;
                 sMicrosoftToolFullPath = "c:\\rs-pkgs\\ice\\nvspbind2012.exe";
             }
             WriteToLog(sLogFileName, "OS Caption: " + sOSFriendlyName + " found");
@@ -504,7 +501,7 @@ namespace ConsoleApplication1
                         // model file expects hyphenated, upper-case MACs.
                         string sPublicHPmac1 = splitPublicNICmacs[0].ToLower().Replace(":", "-").ToUpper();
                         string sPublicHPmac2 = splitPublicNICmacs[1].ToLower().Replace(":", "-").ToUpper();
-                        Console.WriteLine("sPublicHPmac1: " + sPublicHPmac1 + "\r\n" + "sPublicHPmac2: " + sPublicHPmac2);
+                        Console.WriteLine("sPublicHPmac1: " + sPublicHPmac1 + sCRLF + "sPublicHPmac2: " + sPublicHPmac2);
                         sTeamBuildVariableContents = sTeamBuildVariableContents.Replace("{mac1}", sPublicHPmac1).Replace("{mac2}", sPublicHPmac2);                        
                         sTeamBuildVariableContents = sTeamBuildVariableContents.Replace("{team-description}",sTeamBuilt_Description); 
                         WriteToLog(sLogFileName, "Contents of *modified* MODEL BUILD (MAC,TeamDescription Updated):");
@@ -611,7 +608,7 @@ namespace ConsoleApplication1
                                     Console.WriteLine(sTeamCreationOutput);
                                     WriteToLog(sLogFileName, sTeamCreationOutput);
 
-                                    if (NICsOnServer.sPublicNICnames.ToString().ToLower().Contains(myManagementObject2["NetConnectionID"].ToString().ToLower()))
+                                    if (NICsOnServer.sPublicNICnames.ToLower().Contains(myManagementObject2["NetConnectionID"].ToString().ToLower()))
                                     {
                                         //do nothing right now, if we need to we can set teamed nic value here, b/c it's already correct.
                                     }
@@ -875,7 +872,7 @@ namespace ConsoleApplication1
                 Console.ReadLine();
             }
 
-            Console.WriteLine(sCRLF + sCRLF + "RBA END DATA:");
+            Console.WriteLine(sCRLF + sCRLF + CONST_ARG_NAME_RBA_DATA_END);
         }//function
 
         /** method used to extract domain components from passed domain component list string for /s:(dcValue);(sourceDomain);{ADCscope}
@@ -938,7 +935,7 @@ namespace ConsoleApplication1
             bool bDNSserversSet = false;
 
             // Reports false only when nothing but semicolons was passed, including an empty value.
-            if (sDNSservers.ToString().Replace(";", "").Length == 0)
+            if (sDNSservers.Replace(";", "").Length == 0)
             {
                 bDNSserversSet = false;
             }
@@ -1127,9 +1124,9 @@ namespace ConsoleApplication1
                     Result = "Found NIC w/MAC(" + objMO["MACAddress"].ToString() + ") ";
                     // EnableDHCP is invoked twice because the first call can fail on some servers.
                     // The returned status objects are not checked.
-                    ManagementBaseObject setDHCP = objMO.InvokeMethod("EnableDHCP", null, null);
+                    objMO.InvokeMethod("EnableDHCP", null, null);
                     //invoked twice: the first run can throw a hardware error on some servers
-                    setDHCP = objMO.InvokeMethod("EnableDHCP", null, null);                    
+                    objMO.InvokeMethod("EnableDHCP", null, null);                    
                     Result = Result + "and set successfully to DHCP.";
                 }//if
 
@@ -1191,7 +1188,7 @@ namespace ConsoleApplication1
                 result = os["Caption"].ToString();
                 break;
             }
-            return result.ToString();
+            return result;
         }//GetOSFriendlyName
 
         public static string GetServerManufacturer()/// - added v 1.12 04-29-2013
@@ -1205,7 +1202,7 @@ namespace ConsoleApplication1
                 result = os["Manufacturer"].ToString();
                 break;
             }
-            return result.ToString();
+            return result;
         }//GetServerManufacturer
 
 
